@@ -15,6 +15,6 @@ public class CarpentryBehavior : MonoBehaviour {
 	}
 
 	public void Selected () {
-		gameController.SendMessage ("UpgradeFortification");
+		gameController.SendMessage ("UpgradeWorkshop");
 	}
 }

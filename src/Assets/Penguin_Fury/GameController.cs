@@ -206,7 +206,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void Start () {
-		this.StartGame(); //Game start method
+		//the game starts on the first tap (StartGame overlay)
 	}
 
 	IEnumerator SpawnGold() {
@@ -532,7 +532,8 @@ public class GameController : MonoBehaviour {
 		gold += additionalGold;
 	}
 
-	void TakeDamage (int damage) {
+	void TakeDamage (float enemyDamage) {
+		int damage = (int)enemyDamage; //enemies send their damage as a float
 		if(damage>damageReduceLv){
 			fortHealth = fortHealth-(damage-damageReduceLv);
 		} else{

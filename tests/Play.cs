@@ -1,0 +1,52 @@
+// Drives the example's levels through the engine stand-in the way a player does, and reads what the player gets.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable {
+	readonly TextWriter standardOut = Console.Out;
+	protected readonly StringWriter console = new StringWriter ();
+
+	protected Play (int level) {
+		Console.SetOut (console);
+		Levels.Register ();
+		Engine.Reset ();
+		Engine.LoadLevel (level);
+		Engine.Step ();
+	}
+
+	public void Dispose () { Console.SetOut (standardOut); }
+
+	protected static GameController Game { get { return GameObject.FindGameObjectWithTag ("GameController").GetComponent<GameController> (); } }
+
+	protected static void Tap (float x, float y) {
+		Engine.Press (x, y);
+		Engine.Step ();
+		Engine.Release ();
+		Engine.Step ();
+	}
+
+	protected static void Wait (float seconds) { Engine.Run (seconds); }
+
+	protected static bool Shows (string text) { return Engine.screen.Any (i => i.text == text || i.image == text); }
+
+	protected static GuiItem Drawn (string text) { return Engine.screen.First (i => i.text == text); }
+
+	protected static int Count (string tag) { return Engine.Objects.Count (o => o.tag == tag); }
+
+	// where the object stands on the screen, in GUI points
+	protected static Vector2 OnScreen (GameObject o) {
+		Vector3 p = Camera.main.WorldToScreenPoint (o.transform.position);
+		return new Vector2 (p.x, Screen.height - p.y);
+	}
+
+	protected static GameObject Spawn (int enemyType, float x, float z) {
+		return (GameObject)UnityEngine.Object.Instantiate (Game.enemyTypes[enemyType], new Vector3 (x, 10, z), new Quaternion (0, -180, 0, 0));
+	}
+
+	protected void AssertNoErrors () { Assert.DoesNotContain ("Error:", console.ToString ()); }
+}
