@@ -48,5 +48,24 @@ public abstract class Play : IDisposable {
 		return (GameObject)UnityEngine.Object.Instantiate (Game.enemyTypes[enemyType], new Vector3 (x, 10, z), new Quaternion (0, -180, 0, 0));
 	}
 
+	// the GameObject of that name in the scene
+	protected static GameObject Find (string name) { return Engine.Objects.First (o => o.name == name); }
+
+	// the width of the health bar drawn nearest the enemy
+	protected static float HealthBar (GameObject enemy) {
+		Vector2 at = OnScreen (enemy);
+		return Engine.screen.Where (i => i.style == "healthStyle").OrderBy (i => System.Math.Abs (i.rect.x - at.x) + System.Math.Abs (i.rect.y - at.y)).First ().rect.width;
+	}
+
+	protected static int RocksThrownIn (float seconds) {
+		var seen = new System.Collections.Generic.HashSet<GameObject> (Engine.Objects);
+		int thrown = 0;
+		for (int i = 0; i < seconds / Time.deltaTime; i++) {
+			Engine.Step ();
+			thrown += Engine.Objects.Count (o => o.tag == "Rock" && seen.Add (o));
+		}
+		return thrown;
+	}
+
 	protected void AssertNoErrors () { Assert.DoesNotContain ("Error:", console.ToString ()); }
 }
