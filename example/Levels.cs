@@ -183,9 +183,10 @@ public static class Levels {
 			bar.scoreWorth = bar.goldWorth = worth;
 		}
 		GameObject body = Child (enemy, "body", "Untagged", false);
-		body.AddComponent<Renderer> ();
 		Child (enemy, "EnemyType", type, false);
-		Add<EnemyHit> (enemy).body = body;
+		EnemyHit hit = Add<EnemyHit> (enemy);
+		hit.body = body;
+		body.AddComponent<Renderer> ().material.mainTexture = hit.normalTexture;
 		return enemy;
 	}
 

@@ -254,21 +254,4 @@ public class GameTests : Play {
 		Assert.Equal (0, Game.getGold ());
 		AssertNoErrors ();
 	}
-
-	// kills each enemy a frame after it comes; the wave and type of each
-	protected static System.Collections.Generic.List<(int wave, string type)> KillWavesUntil (int wave) {
-		var spawned = new System.Collections.Generic.List<(int, string)> ();
-		var seen = new System.Collections.Generic.HashSet<GameObject> ();
-		while (Game.getWaveNum () < wave) {
-			Engine.Step ();
-			foreach (GameObject enemy in Game.GetAllEnemies ().ToArray ()) {
-				if (seen.Add (enemy)) {
-					spawned.Add ((Game.getWaveNum (), enemy.transform.FindChild ("EnemyType").tag));
-				} else {
-					enemy.SendMessage ("TakeDamage", 1e6f);
-				}
-			}
-		}
-		return spawned;
-	}
 }

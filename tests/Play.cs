@@ -1,5 +1,6 @@
 // Drives the example's levels through the engine stand-in the way a player does, and reads what the player gets.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -58,13 +59,30 @@ public abstract class Play : IDisposable {
 	}
 
 	protected static int RocksThrownIn (float seconds) {
-		var seen = new System.Collections.Generic.HashSet<GameObject> (Engine.Objects);
+		var seen = new HashSet<GameObject> (Engine.Objects);
 		int thrown = 0;
 		for (int i = 0; i < seconds / Time.deltaTime; i++) {
 			Engine.Step ();
 			thrown += Engine.Objects.Count (o => o.tag == "Rock" && seen.Add (o));
 		}
 		return thrown;
+	}
+
+	// kills each enemy a frame after it comes; the wave and type of each
+	protected static List<(int wave, string type)> KillWavesUntil (int wave) {
+		var spawned = new List<(int, string)> ();
+		var seen = new HashSet<GameObject> ();
+		while (Game.getWaveNum () < wave && Time.time < 3000) {
+			Engine.Step ();
+			foreach (GameObject enemy in Game.GetAllEnemies ().ToArray ()) {
+				if (seen.Add (enemy)) {
+					spawned.Add ((Game.getWaveNum (), enemy.transform.FindChild ("EnemyType").tag));
+				} else {
+					enemy.SendMessage ("TakeDamage", 1e6f);
+				}
+			}
+		}
+		return spawned;
 	}
 
 	protected void AssertNoErrors () { Assert.DoesNotContain ("Error:", console.ToString ()); }
