@@ -1,6 +1,7 @@
 // The example host, standing in for the Unity player: loads a level (default 1) and plays it from standard input.
 // Commands, one a line (GUI points, top-left origin, 320 x 480): tap X Y, press X Y, release, wait S, look, quit.
 using System;
+using System.Collections;
 using System.Globalization;
 using UnityEngine;
 
@@ -47,17 +48,24 @@ public static class Program {
 
 	static float Number (string word) { return float.Parse (word, CultureInfo.InvariantCulture); }
 
-	// what the last frame drew, then what each animated model plays
+	// what the last frame drew, then where each thing on the field stands on the screen and what it plays
 	static void Look () {
 		foreach (GuiItem item in Engine.screen) {
 			Console.WriteLine (item);
 		}
 		foreach (GameObject o in Engine.Objects) {
-			foreach (AnimationState state in o.animation ?? new Animation ()) {
-				if (state.enabled) {
-					Console.WriteLine (o.name + " " + o.transform.position + " plays " + state.name);
-				}
+			if (o.animation == null && o.GetComponent<BoxCollider> () == null) {
+				continue;
 			}
+			string line = o.name;
+			if (Camera.main != null) {
+				Vector3 at = Camera.main.WorldToScreenPoint (o.transform.position);
+				line += string.Format (CultureInfo.InvariantCulture, " at {0:0} {1:0}", at.x, Screen.height - at.y);
+			}
+			foreach (AnimationState state in o.animation ?? (IEnumerable)new AnimationState[0]) {
+				line += state.enabled ? " plays " + state.name : "";
+			}
+			Console.WriteLine (line);
 		}
 	}
 }
