@@ -106,6 +106,18 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
+	public void AResumeBeforeTheFirstTapLeavesOneGoldLoop () {
+		Game.SendMessage ("AddToGold", 100);
+		Game.UpgradeFishery ();
+		Tap (300, 20);
+		Tap (160, 320);
+		Assert.Equal (1, Game.getWaveNum ());
+		int gold = Game.getGold ();
+		Wait (5);
+		Assert.Equal (gold + 5, Game.getGold ());
+	}
+
+	[Fact]
 	public void RepairIsOneASecondAndFortifyWaitsFiveSecondsAtFull () {
 		Game.SendMessage ("AddToGold", 100);
 		Game.UpgradeWorkshop ();

@@ -210,7 +210,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	IEnumerator SpawnGold() {
-		while (true) {
+		while (gameStart) {
 			if (this.fortHealth <= 0) { break; }
 			if (!this.isGamePaused()) {
 				this.gold += goldSpawn;
