@@ -35,8 +35,6 @@ namespace UnityEngine {
 			}
 			return current + to / distance * maxDistanceDelta;
 		}
-
-		public override string ToString () { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Vector2 {
