@@ -87,11 +87,20 @@ public class GameTests : Play {
 		Assert.Equal (10, Game.getScore ());
 		Assert.Equal (11, Game.getGold ());
 		Assert.Contains ("kongregate.stats.submit(\"high_score\",10)", console.ToString ());
+		enemy.SendMessage ("TakeDamage", 5f);
+		Assert.Equal ((10, 11), (Game.getScore (), Game.getGold ()));
 		Wait (1.9f);
 		Assert.True (enemy);
 		Assert.Contains (enemy.animation.Cast<AnimationState> (), s => s.name == "Destroy" && s.enabled);
 		Wait (0.2f);
 		Assert.False (enemy);
+		//the boss regains no health once dead, and a dead boss pays once
+		GameObject boss = Spawn (6, 55, 280);
+		Engine.Step ();
+		boss.SendMessage ("TakeDamage", 100f);
+		Wait (1.5f);
+		boss.SendMessage ("TakeDamage", 5f);
+		Assert.Equal ((70, 72), (Game.getScore (), Game.getGold ()));
 	}
 
 	[Fact]

@@ -13,6 +13,9 @@ public class Enemy : MonoBehaviour {
 	private int healthHeight = 10;
 	
 	public void TakeDamage ( float damage ) {
+		if (health <= 0) {
+			return; //already killed
+		}
 		health -= damage;
 
 		if (health <= 0) {

@@ -15,6 +15,9 @@ public class EnemyBoss : MonoBehaviour {
 	private int healthHeight = 10;
 	
 	public void TakeDamage ( float damage ) {
+		if (health <= 0) {
+			return; //already killed
+		}
 		health -= damage;
 		
 		if (health <= 0) {
@@ -57,7 +60,7 @@ public class EnemyBoss : MonoBehaviour {
 	}
 
 	void Update() {
-		if (Time.time > healTime) {
+		if (health > 0 && Time.time > healTime) {
 			health += hpRegen;
 			healTime += 1;
 			if (health > maxHealth) {
