@@ -42,9 +42,9 @@ public class BombProjectile : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!paused && !stopped) {
-			Vector3 vec = new Vector3 (0.0f, 0.0f, 0.0125f);
+			Vector3 vec = new Vector3 (0.0f, 0.0f, 0.625f); //a second
 
-			transform.position -= vec * speed;
+			transform.position -= vec * speed * Time.deltaTime;
 		} else {
 			transform.position = stalledPosition;
 			transform.rotation = stalledRotation;
