@@ -33,7 +33,7 @@ public class GameGUI : MonoBehaviour {
 
 		GameObject gameControllerObject = GameObject.FindGameObjectWithTag ("GameController");
 		if (gameControllerObject != null) {
-			this.gameController = (GameController)gameControllerObject.GetComponent<GameController>();
+			this.gameController = gameControllerObject.GetComponent<GameController>();
 		}
 		if (gameController == null) {
 			Debug.Log ("Cannot find 'GameController' script");

@@ -14,7 +14,7 @@ public class StartGame : MonoBehaviour {
 			Debug.Log("Cannot find 'GameController' script");
 		}		
 
-		descriptionStyle.fontSize = (int)(Screen.width / 22);
+		descriptionStyle.fontSize = Screen.width / 22;
 	}
 	
 	void Update () {

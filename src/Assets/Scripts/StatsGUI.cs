@@ -47,7 +47,7 @@ public class StatsGUI : MonoBehaviour {
 	
 	void HealthBar(){
 		if(gameControl.getFortHealth() >= 0){
-			healthPercent = (float)gameControl.getFortHealth() / (float)gameControl.getMaxFortHealth();
+			healthPercent = (float)gameControl.getFortHealth() / gameControl.getMaxFortHealth();
 			GUI.DrawTexture(new Rect(Screen.width / 606f * 138, Screen.height / 910f * 6, Screen.width / 606f * 327, Screen.height / 910f * 79), healthBarBorderTexture);
 			GUI.DrawTexture(new Rect (Screen.width / 4, Screen.height / 40, healthPercent * Screen.width / 2, Screen.height / 30), currentHealthTexture);
 			GUI.Label (new Rect(Screen.width / 4, Screen.height / 40, Screen.width / 2, Screen.height / 30), gameControl.getFortHealth () + "/" + gameControl.getMaxFortHealth (), healthNum);

@@ -159,7 +159,7 @@ public class Upgrades : MonoBehaviour
 	{
 		//to prevent glitch
 		if (gameController.getFortHealth () >= 0) {
-			healthPercent = (float)(gameController.getFortHealth ()) / gameController.getMaxFortHealth ();
+			healthPercent = (float)gameController.getFortHealth () / gameController.getMaxFortHealth ();
 		
 			GUI.DrawTexture (new Rect (Screen.width / 606.0f * 138, Screen.height / 910.0f * 6, Screen.width / 606.0f * 327, Screen.height / 910.0f * 79), healthBarBorderTexture);
 			GUI.DrawTexture (new Rect (Screen.width / 4, Screen.height / 40, healthPercent * Screen.width / 2f, Screen.height / 30), currentHealthTexture);
