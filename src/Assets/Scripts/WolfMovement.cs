@@ -25,9 +25,9 @@ public class WolfMovement : MonoBehaviour
 		if (gameController == null) {
 			Debug.Log ("Cannot find 'GameController' script");
 		}
-		speed = speed + (Random.Range (-5, 10) / 100.0f);
+		speed = speed + Random.Range (-5, 10) / 100.0f;
 		transform.position = new Vector3 (transform.position.x, 15.0f, transform.position.z);
-		damage = (baseDamage) * gameController.GetEnemyBaseIncrease();
+		damage = baseDamage * gameController.GetEnemyBaseIncrease();
 		transform.Rotate(-45.0f, 0.0f, 0.0f);
 		animation.Play("CanineRun");
 	}
@@ -38,8 +38,8 @@ public class WolfMovement : MonoBehaviour
 			Destroy (gameObject);
 		}
 		if (paused) {
-			foreach (AnimationState anime in animation) {
-				anime.speed = 0.0f;
+			foreach (AnimationState state in animation) {
+				state.speed = 0.0f;
 			}
 		} else {
 			if (mode == "moving") {
@@ -53,7 +53,7 @@ public class WolfMovement : MonoBehaviour
 				transform.Translate(-transform.forward * speed);
 			} else if (mode == "attacking" && Time.time > nextAttack) {
 				animation.Play("CanineAttack");
-				gameController.SendMessage ("TakeDamage", (damage * timeDamagePower));
+				gameController.SendMessage ("TakeDamage", damage * timeDamagePower);
 				numAttacks++;
 				if (numAttacks % 10 == 0) {
 					timeDamagePower *= 2;
@@ -78,8 +78,8 @@ public class WolfMovement : MonoBehaviour
 	}
 	private void Unpause(){
 		paused = false;
-		foreach (AnimationState anime in animation) {
-			anime.speed = 1.0f;
+		foreach (AnimationState state in animation) {
+			state.speed = 1.0f;
 		}
 	}
 }

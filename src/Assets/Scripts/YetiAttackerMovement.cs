@@ -25,8 +25,8 @@ public class YetiAttackerMovement : MonoBehaviour
 		if (gameController == null) {
 			Debug.Log ("Cannot find 'GameController' script");
 		}
-		speed = speed + (Random.Range (-5, 10) / 100.0f);
-		damage = (baseDamage) * gameController.GetEnemyBaseIncrease();
+		speed = speed + Random.Range (-5, 10) / 100.0f;
+		damage = baseDamage * gameController.GetEnemyBaseIncrease();
 		transform.Rotate(-45.0f, 0.0f, 0.0f);
 		animation.Play("Walk");
 	}
@@ -37,8 +37,8 @@ public class YetiAttackerMovement : MonoBehaviour
 			Destroy (gameObject);
 		}
 		if (paused) {
-			foreach (AnimationState anime in animation) {
-				anime.speed = 0.0f;
+			foreach (AnimationState state in animation) {
+				state.speed = 0.0f;
 			}
 		} else {
 			if (mode == "moving") {
@@ -52,7 +52,7 @@ public class YetiAttackerMovement : MonoBehaviour
 				transform.Translate(-transform.forward * speed);
 			} else if (mode == "attacking" && Time.time > nextAttack) {
 				animation.Play("MeleeAttack");
-				gameController.SendMessage ("TakeDamage", (damage * timeDamagePower));
+				gameController.SendMessage ("TakeDamage", damage * timeDamagePower);
 				numAttacks++;
 				if (numAttacks % 10 == 0) {
 					timeDamagePower *= 2;
@@ -77,8 +77,8 @@ public class YetiAttackerMovement : MonoBehaviour
 	}
 	private void Unpause(){
 		paused = false;
-		foreach (AnimationState anime in animation) {
-			anime.speed = 1.0f;
+		foreach (AnimationState state in animation) {
+			state.speed = 1.0f;
 		}
 	}
 }
