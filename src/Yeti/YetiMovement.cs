@@ -60,8 +60,7 @@ public class YetiMovement : MonoBehaviour
 		
 		if(mode == "moving")
 		{
-			Vector3 pos = transform.position;
-			if(pos.z <= maxZPosition)
+			if(transform.position.z <= maxZPosition)
 			{
 				mode = "attacking";
 				nextAttack = Time.time + attackRate;

@@ -54,8 +54,7 @@ public class Boss2Snowman : MonoBehaviour {
 
 
 		if (mode == "moving") {
-			Vector3 pos = transform.position;
-			if (pos.z <= maxZPosition) {
+			if (transform.position.z <= maxZPosition) {
 				mode = "attacking";
 				nextAttack = Time.time + attackRate;
 				animation.Play ("Idle");
