@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// one test a job of level 1, the game
+// level 1, the game
 public class GameTests : Play {
 	public GameTests () : base (1) {
 	}

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// the rules the jobs rest on
+// the rules the game rests on
 public class RuleTests : Play {
 	public RuleTests () : base (1) {
 	}
